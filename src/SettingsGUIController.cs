@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Both handlers only deactivate gui, so the dialog can be shown again later.
+/// The cookies dialog. Both handlers deactivate gui, so the dialog can be shown again later; Read
+/// more first opens the cookies policy.
 /// </summary>
 public class SettingsGUIController : MonoBehaviour
 {
@@ -19,6 +20,7 @@ public class SettingsGUIController : MonoBehaviour
 
     public void OpenBrowserAndReadMore()
     {
+        Application.OpenURL(StaticStrings.cookiesPolicyUrl);
         gui.SetActive(false);
     }
 
