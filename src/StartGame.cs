@@ -107,8 +107,8 @@ public class StartGame : MonoBehaviour
 		Vector2 offsetMin=ButtonsGUI.GetComponent<RectTransform>().offsetMin;
 		Vector2 offsetMax=ButtonsGUI.GetComponent<RectTransform>().offsetMax;
 		// Scrolls straight to the page holding the highest unlocked level, e.g. level 45 gives
-		// 45/20 = 2 pages left.
-		int maxUnlocked = PlayerPrefs.GetInt(StaticStrings.PrefsMaxUnlockedLvl)/20;
+		// (45-1)/20 = 2 pages left and level 20 stays on the first page.
+		int maxUnlocked = (PlayerPrefs.GetInt(StaticStrings.PrefsMaxUnlockedLvl)-1)/20;
 		
 		ButtonsGUI.GetComponent<RectTransform>().offsetMin=new Vector2(offsetMin.x-800*ButtonsGUI.transform.localScale.x*maxUnlocked,offsetMin.y);
 		ButtonsGUI.GetComponent<RectTransform>().offsetMax=new Vector2(offsetMax.x-800*ButtonsGUI.transform.localScale.x*maxUnlocked,offsetMax.y);

@@ -86,6 +86,9 @@ public class MenuTests
 		Open(("MAX_UNLOCKED_LVL", 39));
 		Assert.True(Find<StartGame>().LevelSelectGUI.activeSelf);
 		Assert.Equal(-400, Buttons.offsetMin.x);
+		Load("Menu");
+		Open(("MAX_UNLOCKED_LVL", 80));
+		Assert.Equal(-2400, Buttons.offsetMin.x);
 	}
 
 	[Fact]
