@@ -29,7 +29,7 @@ public class LevelButton : MonoBehaviour
 	{
 		this.lvl=lvl;
 		text=textObject.GetComponent<Text>();
-		((Transform)GetComponent<RectTransform>()).localPosition=position;
+		GetComponent<RectTransform>().localPosition=position;
 		int levelUnlocked=PlayerPrefs.GetInt(StaticStrings.PrefsUnlockedLevels+lvl);
 		int starsCollected=PlayerPrefs.GetInt(StaticStrings.PrefsStars+lvl);
 			// Level 1 is never locked, and UnlockAllLevels bypasses the check.
@@ -46,7 +46,7 @@ public class LevelButton : MonoBehaviour
 					textObject.SetActive(false);
 					castleImage.SetActive(true);
 				}
-				text.text=string.Empty+lvl;
+				text.text=lvl.ToString();
 				locked=false;
 			if(starsCollected != 0)
 			{

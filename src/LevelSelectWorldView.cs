@@ -62,7 +62,7 @@ public class LevelSelectWorldView : MonoBehaviour
 				// Hand-placed anchors override the grid for levels that have one; LevelPosition is
 				// indexed by global level, not per page.
 				if(lvl <= LevelPosition.Count) {
-					localPosition =((RectTransform)LevelPosition[lvl-1]).localPosition;
+					localPosition =LevelPosition[lvl-1].localPosition;
 				}
 				levelButtonPrefab.GetComponent<LevelButton>().InitButton(lvl,localPosition);
 			}
@@ -78,11 +78,10 @@ public class LevelSelectWorldView : MonoBehaviour
 		{
 			GameManager.Instance.canSlideWorlds=false;
 			Vector2 offsetMin=transform.parent.GetComponent<RectTransform>().offsetMin;
-			Vector2 offsetMax=transform.parent.GetComponent<RectTransform>().offsetMax;
 			
 			// Shift is scaled by the parent's scale so one slide moves exactly one 800-unit page
 			// on screen.
-			iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f,"from", offsetMin.x,"to", offsetMin.x-800*transform.parent.transform.localScale.x,"easetype", iTween.EaseType.easeInOutExpo,"onupdate", "ApplySlide","oncomplete","enableCanSlideWorlds")); 
+			iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f,"from", offsetMin.x,"to", offsetMin.x-800*transform.parent.localScale.x,"easetype", iTween.EaseType.easeInOutExpo,"onupdate", "ApplySlide","oncomplete","enableCanSlideWorlds")); 
 		}
 	}
 	
@@ -92,9 +91,8 @@ public class LevelSelectWorldView : MonoBehaviour
 		{
 			GameManager.Instance.canSlideWorlds=false;
 			Vector2 offsetMin=transform.parent.GetComponent<RectTransform>().offsetMin;
-			Vector2 offsetMax=transform.parent.GetComponent<RectTransform>().offsetMax;
 			
-			iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f,"from", offsetMin.x,"to", offsetMin.x+800*transform.parent.transform.localScale.x,"easetype", iTween.EaseType.easeInOutExpo,"onupdate", "ApplySlide","oncomplete","enableCanSlideWorlds")); 
+			iTween.ValueTo(gameObject, iTween.Hash("time", 0.4f,"from", offsetMin.x,"to", offsetMin.x+800*transform.parent.localScale.x,"easetype", iTween.EaseType.easeInOutExpo,"onupdate", "ApplySlide","oncomplete","enableCanSlideWorlds")); 
 		}
 	}
 
