@@ -55,8 +55,8 @@ public class LevelSelectWorldView : MonoBehaviour
 					// gets its arrows set up by Init.
 					return;
 				}
-				GameObject levelButtonPrefab = (GameObject)Instantiate(buttonPrefab);		
-				levelButtonPrefab.transform.SetParent(transform,false);
+				GameObject levelButton = (GameObject)Instantiate(buttonPrefab);		
+				levelButton.transform.SetParent(transform,false);
 				
 				Vector2 localPosition=new Vector2((-space*2)+j*space,space/2+ space-(activeRow)*space);
 				// Hand-placed anchors override the grid for levels that have one; LevelPosition is
@@ -64,7 +64,7 @@ public class LevelSelectWorldView : MonoBehaviour
 				if(lvl <= LevelPosition.Count) {
 					localPosition =LevelPosition[lvl-1].localPosition;
 				}
-				levelButtonPrefab.GetComponent<LevelButton>().InitButton(lvl,localPosition);
+				levelButton.GetComponent<LevelButton>().InitButton(lvl,localPosition);
 			}
 			activeRow++;
 		}

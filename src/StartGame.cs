@@ -108,10 +108,10 @@ public class StartGame : MonoBehaviour
 		Vector2 offsetMax=ButtonsGUI.GetComponent<RectTransform>().offsetMax;
 		// Scrolls straight to the page holding the highest unlocked level, e.g. level 45 gives
 		// (45-1)/20 = 2 pages left and level 20 stays on the first page.
-		int maxUnlocked = (PlayerPrefs.GetInt(StaticStrings.PrefsMaxUnlockedLvl)-1)/20;
+		int maxUnlockedPage = (PlayerPrefs.GetInt(StaticStrings.PrefsMaxUnlockedLvl)-1)/20;
 		
-		ButtonsGUI.GetComponent<RectTransform>().offsetMin=new Vector2(offsetMin.x-800*ButtonsGUI.transform.localScale.x*maxUnlocked,offsetMin.y);
-		ButtonsGUI.GetComponent<RectTransform>().offsetMax=new Vector2(offsetMax.x-800*ButtonsGUI.transform.localScale.x*maxUnlocked,offsetMax.y);
+		ButtonsGUI.GetComponent<RectTransform>().offsetMin=new Vector2(offsetMin.x-800*ButtonsGUI.transform.localScale.x*maxUnlockedPage,offsetMin.y);
+		ButtonsGUI.GetComponent<RectTransform>().offsetMax=new Vector2(offsetMax.x-800*ButtonsGUI.transform.localScale.x*maxUnlockedPage,offsetMax.y);
 
 		// One page per 20 levels, rounded up, matching LevelSelectWorldView's last-page check.
 		for (int i=0; i<Mathf.Ceil(StaticStrings.LevelsCount/20f); i++) {
